@@ -12,6 +12,8 @@ namespace UnityEngine
 	{
 		internal static List<GameObject> objects = new List<GameObject> ();
 		internal static int frame;
+		// One frame, and one physics step, is 1/50 s
+		internal const float step = 0.02f;
 
 		public static void Reset ()
 		{
@@ -28,11 +30,10 @@ namespace UnityEngine
 			Input.before.Clear ();
 		}
 
-		// One frame of 1/50 s
 		public static void Frame ()
 		{
 			frame++;
-			Time.time += 0.02f * Time.timeScale;
+			Time.time += step * Time.timeScale;
 			foreach (GameObject o in objects.ToArray ())
 				if (!o.loaded) {
 					o.loaded = true;
@@ -42,7 +43,7 @@ namespace UnityEngine
 			Tick (null);
 			if (Time.timeScale > 0) {
 				Tick ("FixedUpdate");
-				Physics2D.Step (0.02f);
+				Physics2D.Step ();
 			}
 			Tick ("Update");
 			Resume (false);

@@ -12,8 +12,8 @@ namespace UnityEngine
 		// A force over the next step
 		public void AddForce (Vector2 force)
 		{
-			velocity.x += force.x / mass * 0.02f;
-			velocity.y += force.y / mass * 0.02f;
+			velocity.x += force.x / mass * Engine.step;
+			velocity.y += force.y / mass * Engine.step;
 		}
 	}
 
@@ -29,16 +29,16 @@ namespace UnityEngine
 	{
 		internal static HashSet<(GameObject, GameObject)> touching = new HashSet<(GameObject, GameObject)> ();
 
-		internal static void Step (float step)
+		internal static void Step ()
 		{
 			GameObject[] live = Engine.objects.Where (o => o.activeSelf).ToArray ();
 			foreach (GameObject o in live) {
 				Rigidbody2D body = o.GetComponent<Rigidbody2D> ();
 				if (body == null)
 					continue;
-				body.velocity.y -= 9.81f * body.gravityScale * step;
-				o.transform.position.x += body.velocity.x * step;
-				o.transform.position.y += body.velocity.y * step;
+				body.velocity.y -= 9.81f * body.gravityScale * Engine.step;
+				o.transform.position.x += body.velocity.x * Engine.step;
+				o.transform.position.y += body.velocity.y * Engine.step;
 			}
 			// Pairs are checked one by one against the current state
 			live = live.Where (o => o.GetComponent<Collider2D> () != null).ToArray ();
