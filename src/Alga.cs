@@ -166,9 +166,9 @@ public class Alga : MonoBehaviour
 			GameObject food = something.gameObject;
 			Food food_script = (Food)food.GetComponent(typeof(Food));
 			
-			// The column's registered alga has alga_num of 10 or more, so the food is not eaten:
+			// The column has a registered alga with alga_num of 10 or more, so the food is not eaten:
 			// it is placed on top of that alga and kicked toward the side it faces.
-			if (!(((Alga)seabed_script.algae[alga_column].GetComponent(typeof(Alga))).alga_num < 10)) 
+			if (seabed_script.algae[alga_column] != null && !(((Alga)seabed_script.algae[alga_column].GetComponent(typeof(Alga))).alga_num < 10)) 
 			{
 				float kick_force = 0.15f;
 				

@@ -164,6 +164,18 @@ public class GameTests
 		Put (bottom, Get<Fish> ("gob_lolfish").transform.position);
 		Frames (1);
 		Assert.Equal ((2, 0), (Application.loadedLevel, Persistent.cause_of_death));
+
+		// Food on the column's last alga, just taken by the crab, is eaten
+		food.gameObject.SetActive (false);
+		Crab crab = Get<Crab> ("crab");
+		crab.update_algae (0);
+		Frames (15);
+		Until (() => Open (top));
+		crab.update_algae (0);
+		food.gameObject.SetActive (true);
+		Put (food, top.transform.position);
+		Frames (1);
+		Assert.True (food.transform.position.y > 5);
 	}
 
 	[Fact]
