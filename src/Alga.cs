@@ -36,7 +36,7 @@ public class Alga : MonoBehaviour
 	void Start () 
 	{
 		//Ran when the first frame is updated. Use for more initialisations.
-		seabed_y = seabed_y = -(rules.worldScreenHeight/2);
+		seabed_y = -(rules.worldScreenHeight/2);
 		alga_height = alga_sprites[0].bounds.size.y;
 		tolerance = 0.01f;
 		
@@ -109,7 +109,7 @@ public class Alga : MonoBehaviour
 	
 	public void set_initial_position (Vector2 position) 
 	{
-		transform.position = (Vector3) position;
+		transform.position = position;
 		
 		if (alga_num == 0)
 			play_clip(alga_spawn_clip);
@@ -168,25 +168,25 @@ public class Alga : MonoBehaviour
 			
 			// The column has a registered alga with alga_num of 10 or more, so the food is not eaten:
 			// it is placed on top of that alga and kicked toward the side it faces.
-			if (seabed_script.algae[alga_column] != null && !(((Alga)seabed_script.algae[alga_column].GetComponent(typeof(Alga))).alga_num < 10)) 
+			if (seabed_script.algae[alga_column] != null && ((Alga)seabed_script.algae[alga_column].GetComponent(typeof(Alga))).alga_num >= 10) 
 			{
 				float kick_force = 0.15f;
 				
-				GameObject algae_bottom = seabed_script.algae[alga_column];
-				Alga algae_bottom_script = (Alga)algae_bottom.GetComponent(typeof(Alga));
+				GameObject top_alga = seabed_script.algae[alga_column];
+				Alga top_alga_script = (Alga)top_alga.GetComponent(typeof(Alga));
 				
 				Vector3 food_position = food.transform.position;
-				food_position.y = algae_bottom.transform.position.y + alga_height / 2;
+				food_position.y = top_alga.transform.position.y + alga_height / 2;
 				food.transform.position = food_position;
-				food.GetComponent<Rigidbody2D>().AddForce(new Vector2(kick_force * ((algae_bottom_script.facing_right) ? 1 : -1), kick_force));
+				food.GetComponent<Rigidbody2D>().AddForce(new Vector2(kick_force * ((top_alga_script.facing_right) ? 1 : -1), kick_force));
 			} else {
 				int clip_index = UnityEngine.Random.Range(0, this.alga_feed_clips.Length);
 				play_clip(this.alga_feed_clips[clip_index]);
 				
 				// The y here is 0.6 of the sprite height and not a stack slot; spawnAlga receives
 				// it as given.
-				Vector3 newAlga = new Vector3(transform.position.x, 0.6f * alga_height, transform.position.z);
-				this.rules.spawnAlga(this.alga_column, newAlga);
+				Vector3 new_alga_position = new Vector3(transform.position.x, 0.6f * alga_height, transform.position.z);
+				this.rules.spawnAlga(this.alga_column, new_alga_position);
 				// The food is recycled only when it grows the column; in the other branch it stays
 				// in play.
 				food_script.Recycle();
