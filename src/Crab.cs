@@ -86,13 +86,13 @@ public class Crab : MonoBehaviour
 		this.transform.position = position;
 	}
 
-    public void pincer_open(object is_open)
+    public void pincer_open(bool is_open)
     {
         //Sets the sprite and colliders for an open or closed pincer
-        this.crab_sprite.sprite = this.sprites[Boo.Lang.Runtime.RuntimeServices.ToBool(is_open) ? 1 : 0];
-		this.pincer.enabled = (Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(is_open));
-		this.colliders[0].enabled = !(Boo.Lang.Runtime.RuntimeServices.ToBool(is_open));
-		this.colliders[1].enabled = (Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(is_open));
+        this.crab_sprite.sprite = this.sprites[is_open ? 1 : 0];
+		this.pincer.enabled = is_open;
+		this.colliders[0].enabled = !is_open;
+		this.colliders[1].enabled = is_open;
     }
 	
 	public void update_algae (int alga_column) 

@@ -103,17 +103,16 @@ public class Fish : MonoBehaviour
 		this.fish_mouth[1].enabled = !this.facing_right && this.mouth_open;
 	}
 
-	public void open_mouth (object is_open)
+	public void open_mouth (bool is_open)
 	{
-		// UnboxBoolean expects a boxed bool; other argument types are handled by the Boo runtime.
-		this.mouth_open = (Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(is_open));
+		this.mouth_open = is_open;
 		this.update_sprite();
 	}
 
-	public void face_right (object is_right) 
+	public void face_right (bool is_right) 
 	{
 		//Indicate which side its facing and update the sprite accordingly
-		this.facing_right = (Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(is_right));
+		this.facing_right = is_right;
 		this.update_sprite();
 	}
 	
