@@ -102,9 +102,8 @@ public class Controls : MonoBehaviour
 			if (Input.GetMouseButtonDown(0))
 				this.first_is_right = Camera.main.ScreenToWorldPoint(position).x > this.fish.transform.position.x;
 		}
-		int touch;
 		if (Input.touchCount > 0) {
-			for (touch = 0; touch < 1; touch++) {
+			for (int touch = 0; touch < 1; touch++) {
 				position = Input.GetTouch(0).position;
 				if (Input.GetTouch(0).phase == TouchPhase.Began)
 					this.first_is_right = Camera.main.ScreenToWorldPoint(position).x > this.fish.transform.position.x;

@@ -100,8 +100,7 @@ public class Crab : MonoBehaviour
 		// The column's children are renumbered from -1 upward, so the first child is sunk and
 		// recycled and each remaining one moves down one slot.
 		Transform column = GameObject.Find ("alga_column_" + alga_column).transform;
-		int i;
-		for (i = 0; i < column.childCount; i++) {
+		for (int i = 0; i < column.childCount; i++) {
 			Transform child = column.GetChild(i);
 			Alga alga_script = (Alga)child.GetComponent(typeof(Alga));
 			
